@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+namespace HammerTime
+{
 /// <summary>
 /// Static lookup tables for wood, hammer and nail stats, keyed by enum value.
 /// </summary>
@@ -337,4 +339,5 @@ public static class Helpers
 			
 			return th[Value/1000%10] + hu[Value/100%10] + tu[Value/10%10] + on[Value%10];
 		}
+}
 }
