@@ -232,7 +232,11 @@ public class Game : MonoBehaviour
 		{
 			// Hammer strength is scaled by the hammer tier in the same way as the upgrade costs.
 			m_nail.Hit(GetTierIncreasedValue(Helpers.GetHammerData(CurrentHammerType).CountPerHit, HammerTier));
-			m_comboCounter++;
+			// A hit that breaks the nail leaves the streak at zero.
+			if (m_nailBroke == false)
+			{
+				m_comboCounter++;
+			}
 		}
 		else
 		{
