@@ -539,7 +539,7 @@ public class Game : MonoBehaviour
 		AudioSource audioSource = m_guiCanvas.GetComponent<AudioSource>();
 		AudioClip purchaseHitSound = Resources.Load<AudioClip>("Sounds/PurchaseSuccessSound_01");
 		audioSource.pitch = UnityEngine.Random.Range(0.93f, 1.07f);
-		var type = CurrentHammerType;
+		var type = CurrentHammerType + 1;
 		var tier = HammerTier;
 		if (CurrentHammerType == Helpers.HammerTypes.HT_Mjolnir)
 		{
@@ -574,7 +574,7 @@ public class Game : MonoBehaviour
 		AudioSource audioSource = m_guiCanvas.GetComponent<AudioSource>();
 		AudioClip purchaseHitSound = Resources.Load<AudioClip>("Sounds/PurchaseSuccessSound_01");
 		audioSource.pitch = UnityEngine.Random.Range(0.93f, 1.07f);
-		var type = CurrentNailType;
+		var type = CurrentNailType + 1;
 		var tier = NailTier;
 		if (CurrentNailType == Helpers.NailTypes.NT_Unobtanium)
 		{
@@ -609,7 +609,7 @@ public class Game : MonoBehaviour
 		AudioSource audioSource = m_guiCanvas.GetComponent<AudioSource>();
 		AudioClip purchaseHitSound = Resources.Load<AudioClip>("Sounds/PurchaseSuccessSound_01");
 		audioSource.pitch = UnityEngine.Random.Range(0.93f, 1.07f);
-		var type = CurrentWoodType;
+		var type = CurrentWoodType + 1;
 		var tier = WoodTier;
 		if (CurrentWoodType == Helpers.WoodTypes.WT_GreenMossLog)
 		{
