@@ -285,13 +285,10 @@ namespace UnityEngine
 	public static class Cursor
 	{
 		/// <summary>
-		/// There is no renderer, so the cursor is only kept, not drawn.
+		/// There is no renderer, so no cursor is drawn.
 		/// </summary>
-		public static Texture2D texture { get; private set; }
-
 		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode)
 		{
-			Cursor.texture = texture;
 		}
 	}
 
