@@ -422,7 +422,6 @@ public class Game : MonoBehaviour
 		TextMeshProUGUI txt = m_comboObject.GetComponent<TextMeshProUGUI>();
 		if (m_comboCounter > 0)
 		{
-			m_fluffVisibleTime -= Time.deltaTime;
 			float backgroundZoom = m_backgroundZoomTime / m_maxBackgroundZoomTime;
 			txt.fontSize = (int)((m_woodHeight * 0.8f) + ((m_woodHeight * 0.1f) * backgroundZoom));
 			// The label shows one more than the counter, so the first landed hit reads "Streak
@@ -713,7 +712,7 @@ public class Game : MonoBehaviour
 		Image img = objTransform.GetComponent<Image>();
 		img.sprite = Resources.Load<Sprite>(Helpers.GetWoodData(CurrentWoodType).ImagePath);
 		RectTransform rect = objTransform.GetComponent<RectTransform>();
-		float logMoveTime = m_maxLogMoveTime / m_logMoveTime;
+		float logMoveTime = m_logMoveTime / m_maxLogMoveTime;
 		// The log is moved down a sixteenth of its height after each hit, then eased back as
 		// m_logMoveTime counts down.
 		rect.transform.position = new Vector3(m_leftOffset, Mathf.Lerp(rect.sizeDelta.y, rect.sizeDelta.y - (m_woodHeight / 16.0f), logMoveTime), 0);
@@ -748,7 +747,7 @@ public class Game : MonoBehaviour
 		rect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, m_woodHeight * 2);
 		rect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, m_woodHeight * 2);
 
-		float logMoveTime = m_maxLogMoveTime / m_logMoveTime;
+		float logMoveTime = m_logMoveTime / m_maxLogMoveTime;
 
 		float animScale = Mathf.Lerp(0, m_woodHeight / 16.0f, logMoveTime);
 		// The nail rises as progress grows and dips briefly by up to a sixteenth of the wood
