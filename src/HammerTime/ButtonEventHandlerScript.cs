@@ -82,11 +82,11 @@ namespace HammerTime
             {
                 case ButtonTypes.BT_Nail:
                 HammerTime.Helpers.NailTypes l_nextNailType = Helpers.NailTypes.NT_Steel;
-                // The next nail type is the current one plus one, capped at 6. At or past 6 it
-                // falls back to NT_Steel, while the tier check below handles the last type.
-                if ((int)(Game.CurrentNailType) < 6)
+                // The next nail type is the current one plus one, up to NT_Unobtanium. From there
+                // it falls back to NT_Steel, while the tier check below handles the last type.
+                if (Game.CurrentNailType < Helpers.NailTypes.NT_Unobtanium)
                 {
-                    l_nextNailType = (Helpers.NailTypes)(((int)(Game.CurrentNailType)) + 1);
+                    l_nextNailType = Game.CurrentNailType + 1;
                 }
 
                 long l_currentTier = Game.NailTier;
@@ -115,11 +115,11 @@ namespace HammerTime
 
                 case ButtonTypes.BT_Hammer:
                 HammerTime.Helpers.HammerTypes l_nextHammerType = Helpers.HammerTypes.HT_Steel;
-                // Same rule as nails: the next hammer is the current one plus one while below 6.
-                // Otherwise it stays HT_Steel and the cost grows through the tier instead.
-                if ((int)(Game.CurrentHammerType) < 6)
+                // Same rule as nails: the next hammer is the current one plus one while below
+                // HT_Mjolnir. Otherwise it stays HT_Steel and the cost grows through the tier instead.
+                if (Game.CurrentHammerType < Helpers.HammerTypes.HT_Mjolnir)
                 {
-                    l_nextHammerType = (Helpers.HammerTypes)(((int)(Game.CurrentHammerType)) + 1);
+                    l_nextHammerType = Game.CurrentHammerType + 1;
                 }
 
                 long l_hammerCurTier = Game.HammerTier;
@@ -140,10 +140,10 @@ namespace HammerTime
 
                 case ButtonTypes.BT_Wood:
                 HammerTime.Helpers.WoodTypes l_nextWoodType = Helpers.WoodTypes.WT_OakLog;
-                // Wood uses a cap of 4, not 6. At or past 4 the next wood falls back to WT_OakLog.
-                if ((int)(Game.CurrentWoodType) < 4)
+                // Wood has fewer types: from WT_GreenMossLog the next wood falls back to WT_OakLog.
+                if (Game.CurrentWoodType < Helpers.WoodTypes.WT_GreenMossLog)
                 {
-                    l_nextWoodType = (Helpers.WoodTypes)(((int)(Game.CurrentWoodType)) + 1);
+                    l_nextWoodType = Game.CurrentWoodType + 1;
                 }
 
                 long l_woodCurTier = Game.WoodTier;
