@@ -58,7 +58,7 @@ public class Nail
 		
 		// Example: with 10 the roll is 9..100 and breaks below 10, about 1.1%; at 100 nearly every
 		// roll breaks.
-		if(UnityEngine.Random.Range((float)breakingModifier * 0.9f , 100f) < breakingModifier)
+		if(UnityEngine.Random.Range(breakingModifier * 0.9f , 100f) < breakingModifier)
 		{
 			// Breaking does not stop the hit: the counter still drops, so both events can fire on
 			// one call.
