@@ -191,6 +191,9 @@ public class Game : MonoBehaviour
 		}
 
 		// Earnings check
+		// Counts down through the pending bucket and then commits it. The list holds at most
+		// five one-second buckets, so GPM is a rolling average per second, shown with "/s".
+		// For example, buckets 10, 0, 20, 0 and 20 give a GPM of 10.
 		if (m_earningsTimer > 0)
 		{
 			m_earningsTimer -= Time.deltaTime;
@@ -273,9 +276,6 @@ public class Game : MonoBehaviour
 		}
 		if (m_buttonsList.Count == 0)
 		{
-			// Counts down through the pending bucket and then commits it. The list holds at most
-			// five one-second buckets, so GPM is a rolling average per second, shown with "/s".
-			// For example, buckets 10, 0, 20, 0 and 20 give a GPM of 10.
 			i_initButtons();
 		}
 
@@ -323,13 +323,13 @@ public class Game : MonoBehaviour
 		// Child 2 (nails) goes in the left third, child 1 (earnings) in the middle, and child 0
 		// (hits) on the right.
 		Transform child = m_topBarObject.transform.GetChild(0);
-		m_topBarObject.transform.GetChild(0).GetComponent<Text>().text = "Hits: " + Hits;
+		child.GetComponent<Text>().text = "Hits: " + Hits;
 
 		Transform child2 = m_topBarObject.transform.GetChild(1);
-		m_topBarObject.transform.GetChild(1).GetComponent<Text>().text = "$ " + GPM.ToString("0.00") + "/s";
+		child2.GetComponent<Text>().text = "$ " + GPM.ToString("0.00") + "/s";
 
 		Transform child3 = m_topBarObject.transform.GetChild(2);
-		m_topBarObject.transform.GetChild(2).GetComponent<Text>().text = "Nails: " + Nails;
+		child3.GetComponent<Text>().text = "Nails: " + Nails;
 
 		RectTransform childRect3 = child3.GetComponent<RectTransform>();
 		childRect3.transform.position = new Vector3(rect.transform.position.x, rect.transform.position.y, 0);
@@ -743,7 +743,7 @@ public class Game : MonoBehaviour
 		}
 		// Progress is the nail's counter divided by the tier-scaled wood hardness. A counter of
 		// zero or below counts as 0% progress.
-		m_nailProgressPerc = (float)hitCount / (float)GetTierIncreasedValue(woodData.Hardness, WoodTier);
+		m_nailProgressPerc = (float)hitCount / GetTierIncreasedValue(woodData.Hardness, WoodTier);
 		rect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, m_woodHeight * 2);
 		rect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, m_woodHeight * 2);
 
