@@ -767,7 +767,7 @@ public class Game : MonoBehaviour
 	/// </summary>
 	private void i_onNailFinished(object sender, long data)
 	{
-		// How close nail up nail to wood type	
+		// How far the nail type ranks above the wood type
 		long multip = 1;
 		if ((int)CurrentNailType > (int)CurrentWoodType)
 		{
